@@ -166,12 +166,13 @@ namespace Dbasic {
 				this.dateFormat = "MM/dd/yyyy";
 				this.timeFormat = "HH:mm";
 				this.tdRunning = System.Threading.Thread.CurrentThread;
-				// CodeBase is a URI; the "file:\" prefix is removed to get a plain directory. cPPC
-				// is "false" only when that prefix is present and the platform is not Windows CE.
+				// CodeBase is a URI; the "file:\" prefix (Windows) or "file:" (Mono, "file:/dir") is
+				// removed to get a plain directory. cPPC is "false" only when that prefix is present
+				// and the platform is not Windows CE.
 				this.b4pdir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 				cPPC = "true";
-				if (this.b4pdir.StartsWith("file:\\")) {
-					this.b4pdir = this.b4pdir.Remove(0, 6);
+				if (this.b4pdir.StartsWith("file:")) {
+					this.b4pdir = this.b4pdir.Remove(0, this.b4pdir.StartsWith("file:\\") ? 6 : 5);
 					if (System.Environment.OSVersion.Platform != PlatformID.WinCE) {
 						cPPC = "false";
 					}}
