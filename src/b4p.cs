@@ -451,6 +451,10 @@ namespace Dbasic {
 				}
 				return "";
 			} catch (Exception e) {
+				if (htStreams.Contains("_main_c1")) {
+					((IStream) htStreams["_main_c1"]).Close();
+					htStreams.Remove("_main_c1");
+				}
 				this.ShowError(e, "_main_scd");
 				return "";
 			}}

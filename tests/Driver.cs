@@ -45,11 +45,12 @@ static class Driver {
 				failure = failure ?? e;
 			}
 			// Until the program has ended: a dialog, even one shown before the main form, is
-			// closed, then the main form.
-			foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != p.mainForm).ToList()) {
+			// closed, then, on a later tick outside the dialog's own loop, the main form.
+			Form[] dialogs = Application.OpenForms.Cast<Form>().Where(f => f != p.mainForm).ToArray();
+			foreach (Form f in dialogs) {
 				f.Close();
 			}
-			if (!p.quitFlag && p.mainForm.Visible) {
+			if (dialogs.Length == 0 && !p.quitFlag && p.mainForm.Visible) {
 				Closed = true;
 				p.mainForm.Close();
 			}

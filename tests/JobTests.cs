@@ -36,13 +36,16 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void Open_LoadsTheRememberedFileAndTheChosenOne()
+	public void Open_LoadsTheRememberedFileAndTheChosenOne_AlsoAfterAFileWithTooManyFields()
 	{
-		Files("B.csv", "A.csv", Week("8:00-8:45", "8:55-9:40"), "B.csv", Week("7:30-8:10"));
+		Files("B.csv", "A.csv", Week("8:00-8:45", "8:55-9:40"), "B.csv", Week("7:30-8:10"), "C.csv", "12,9\n1,8:00-8:45,a,b,c,d,e,f,g,h\n");
 		int day = Today();
+		string text = null;
+		ComboBox list = null;
+		bool loaded = false;
 		Run(p => {
-			ComboBox list = (ComboBox) p.htControls["__main_comfile"];
-			Assert.Equal(new[] { "A.csv", "B.csv" }, list.Items.Cast<string>());
+			list = (ComboBox) p.htControls["__main_comfile"];
+			Assert.Equal(new[] { "A.csv", "B.csv", "C.csv" }, list.Items.Cast<string>());
 			Assert.Equal("B.csv", list.SelectedItem);
 			Assert.Equal("7:30-8:10", Box(p, 2, 2).Text);
 			Assert.Contains(Box(p, 1, 3).Text, new[] { Days[day], Days[Today()] });
@@ -52,8 +55,28 @@ public class JobTests {
 			Assert.Equal("2", Box(p, 3, 1).Text);
 			list.SelectedIndex = 1;
 			Assert.Equal(new[] { "", "", "" }, new[] { 1, 2, 3 }.Select(c => Box(p, 3, c).Text));
+			p.mainForm.BeginInvoke((Action) (() => list.SelectedIndex = 2));
 			return true;
+		}, p => {
+			Form d = Dialog(out text);
+			if (d != null) {
+				Answer(d, "Yes");
+			}
+			return d != null;
+		}, p => {
+			if (Dialog(out _) != null) {
+				return false;
+			}
+			p.mainForm.BeginInvoke((Action) (() => { list.SelectedIndex = 0; loaded = true; }));
+			return true;
+		}, p => {
+			Assert.True(Dialog(out string shown) == null, shown);
+			if (loaded) {
+				Assert.Equal(new[] { "节", "8:55-9:40" }, new[] { Box(p, 1, 1).Text, Box(p, 3, 2).Text });
+			}
+			return loaded;
 		});
+		Assert.StartsWith("An error occurred on sub _main_scd.", text);
 	}
 
 	[Fact]
