@@ -188,7 +188,7 @@ namespace Dbasic {
 				this._globals();
 				this.__main_app_start();
 				if (shownForm != null) {
-					Application.Run((Form)shownForm);
+					Application.Run(shownForm);
 				}
 			} catch (Exception e) {
 				MessageBox.Show("Error loading program.\n" + e.Message, "Basic4ppc", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -219,20 +219,20 @@ namespace Dbasic {
 				// Layout is scaled from a 240-pixel-wide design; the height uses the screen minus
 				// 52 scaled pixels against a 348-pixel design. For example, on a 480-pixel-wide
 				// screen var__main_bw is 55 × 480 / 240 = 110.
-				this.__main_panelscd.Width = (int)((double)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) * fixX);
-				this.__main_panelscd.Height = (int)((double)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * fixY);
-				var__main_w1 = (20 * (double)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
-				var__main_w2 = (100 * (double)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
-				var__main_w3 = (50 * (double)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
-				var__main_bw = (55 * (double)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
-				var__main_h = (23 * (double)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) / 348).ToString(cul);
+				this.__main_panelscd.Width = (int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX * fixX);
+				this.__main_panelscd.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * fixY);
+				var__main_w1 = (20 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
+				var__main_w2 = (100 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
+				var__main_w3 = (50 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
+				var__main_bw = (55 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) / 240).ToString(cul);
+				var__main_h = (23 * ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) / 348).ToString(cul);
 				var__main_parent = "_main_panelscd".ToLower(cul);
 				CEnhancedButton var__main_btnnow = new CEnhancedButton(this);
 				var__main_btnnow.name = "_" + Dbasic.Other.FixRuntimeControlName("BtnNow", "main").ToLower(cul);
-				var__main_btnnow.Left = (int)(0.96 * ((double) (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
+				var__main_btnnow.Left = (int)(0.96 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
 				var__main_btnnow.Top = 0;
 				var__main_btnnow.Width = (int)(var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul));
-				var__main_btnnow.Height = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 22 / 348);
+				var__main_btnnow.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 22 / 348);
 				var__main_btnnow.Text = "";
 				var__main_btnnow.BackColor = System.Drawing.Color.FromArgb(unchecked((int) ((uint) 255 << 24 | (uint) 212 << 16 | (uint) 208 << 8 | (uint) 200)));
 				var__main_btnnow.ForeColor = System.Drawing.Color.Black;
@@ -245,10 +245,10 @@ namespace Dbasic {
 				var__main_parent = "_main_panelscd".ToLower(cul);
 				CEnhancedButton var__main_btnback = new CEnhancedButton(this);
 				var__main_btnback.name = "_" + Dbasic.Other.FixRuntimeControlName("BtnBack", "main").ToLower(cul);
-				var__main_btnback.Left = (int)(0.96 * ((double) (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
-				var__main_btnback.Top = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 50 / 348);
+				var__main_btnback.Left = (int)(0.96 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
+				var__main_btnback.Top = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 50 / 348);
 				var__main_btnback.Width = (int)(var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul));
-				var__main_btnback.Height = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 22 / 348);
+				var__main_btnback.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 22 / 348);
 				var__main_btnback.Text = "上一天";
 				var__main_btnback.BackColor = System.Drawing.Color.FromArgb(unchecked((int) ((uint) 255 << 24 | (uint) 212 << 16 | (uint) 208 << 8 | (uint) 200)));
 				var__main_btnback.ForeColor = System.Drawing.Color.Black;
@@ -259,10 +259,10 @@ namespace Dbasic {
 				var__main_parent = "_main_panelscd".ToLower(cul);
 				CEnhancedButton var__main_btnnext = new CEnhancedButton(this);
 				var__main_btnnext.name = "_" + Dbasic.Other.FixRuntimeControlName("BtnNext", "main").ToLower(cul);
-				var__main_btnnext.Left = (int)(0.96 * ((double) (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
-				var__main_btnnext.Top = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 100 / 348);
+				var__main_btnnext.Left = (int)(0.96 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
+				var__main_btnnext.Top = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 100 / 348);
 				var__main_btnnext.Width = (int)(var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul));
-				var__main_btnnext.Height = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 22 / 348);
+				var__main_btnnext.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 22 / 348);
 				var__main_btnnext.Text = "下一天";
 				var__main_btnnext.BackColor = System.Drawing.Color.FromArgb(unchecked((int) ((uint) 255 << 24 | (uint) 212 << 16 | (uint) 208 << 8 | (uint) 200)));
 				var__main_btnnext.ForeColor = System.Drawing.Color.Black;
@@ -273,10 +273,10 @@ namespace Dbasic {
 				var__main_parent = "_main_panelscd".ToLower(cul);
 				CEnhancedCombo var__main_comfile = new CEnhancedCombo(this);
 				var__main_comfile.name = "_" + Dbasic.Other.FixRuntimeControlName("ComFile", "main").ToLower(cul);
-				var__main_comfile.Left = (int)((double) (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul)) - 12);
-				var__main_comfile.Top = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 150 / 348);
+				var__main_comfile.Left = (int)(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul)) - 12);
+				var__main_comfile.Top = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 150 / 348);
 				var__main_comfile.Width = (int)((var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul)) + 12);
-				var__main_comfile.Height = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 22 / 348);
+				var__main_comfile.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 22 / 348);
 				var__main_comfile.BackColor = System.Drawing.Color.White;
 				var__main_comfile.ForeColor = System.Drawing.Color.Black;
 				((Control) this.htControls["_" + var__main_parent]).Controls.Add(var__main_comfile);
@@ -286,10 +286,10 @@ namespace Dbasic {
 				var__main_parent = "_main_panelscd".ToLower(cul);
 				CEnhancedButton var__main_btnsave = new CEnhancedButton(this);
 				var__main_btnsave.name = "_" + Dbasic.Other.FixRuntimeControlName("BtnSave", "main").ToLower(cul);
-				var__main_btnsave.Left = (int)(0.96 * ((double) (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
-				var__main_btnsave.Top = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 200 / 348);
+				var__main_btnsave.Left = (int)(0.96 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
+				var__main_btnsave.Top = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 200 / 348);
 				var__main_btnsave.Width = (int)(var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul));
-				var__main_btnsave.Height = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 22 / 348);
+				var__main_btnsave.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 22 / 348);
 				var__main_btnsave.Text = "保存";
 				var__main_btnsave.BackColor = System.Drawing.Color.FromArgb(unchecked((int) ((uint) 255 << 24 | (uint) 212 << 16 | (uint) 208 << 8 | (uint) 200)));
 				var__main_btnsave.ForeColor = System.Drawing.Color.Black;
@@ -300,10 +300,10 @@ namespace Dbasic {
 				var__main_parent = "_main_panelscd".ToLower(cul);
 				CEnhancedButton var__main_btnexit = new CEnhancedButton(this);
 				var__main_btnexit.name = "_" + Dbasic.Other.FixRuntimeControlName("BtnExit", "main").ToLower(cul);
-				var__main_btnexit.Left = (int)(0.96 * ((double) (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX) - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
-				var__main_btnexit.Top = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 250 / 348);
+				var__main_btnexit.Left = (int)(0.96 * (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / fixX - (var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul))));
+				var__main_btnexit.Top = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 250 / 348);
 				var__main_btnexit.Width = (int)(var__main_bw == "" ? 0 : double.Parse(var__main_bw, cul));
-				var__main_btnexit.Height = (int)((double) ((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) * 22 / 348);
+				var__main_btnexit.Height = (int)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY * 22 / 348);
 				var__main_btnexit.Text = "退出";
 				var__main_btnexit.BackColor = System.Drawing.Color.FromArgb(unchecked((int) ((uint) 255 << 24 | (uint) 212 << 16 | (uint) 208 << 8 | (uint) 200)));
 				var__main_btnexit.ForeColor = System.Drawing.Color.Black;
@@ -377,7 +377,7 @@ namespace Dbasic {
 						System.GC.Collect();
 					}}
 				this.Other.FileSearch("__main_arraylist1", "scdPPC", "*.csv").ToString(cul);
-				double var__main_fI1 = (double)(this.__main_arraylist1.Count - 1);
+				double var__main_fI1 = this.__main_arraylist1.Count - 1;
 				for (double var__main_fV1 = 0; var__main_fV1 <= var__main_fI1; var__main_fV1++) {
 					((CEnhancedCombo) this.htControls["__main_comfile"]).Items.Add(Path.GetFileName(this.__main_arraylist1[(int)var__main_fV1].ToString()));
 					// Setting SelectedIndex raises the selection-changed event, which is what
@@ -809,10 +809,10 @@ namespace Dbasic {
 		{
 			try {
 				if (RCompareEqual(this.__main_menuupdown.Text, "↑")) {
-					this.__main_panelscd.Top = (int)((0 - (double)((System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY) / 2) * fixY);
+					this.__main_panelscd.Top = (int)((0 - (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 52 * scaleY) / fixY / 2) * fixY);
 					this.__main_menuupdown.Text = "↓";
 				} else {
-					this.__main_panelscd.Top = (int)((double) 0 * fixY);
+					this.__main_panelscd.Top = (int)(0 * fixY);
 					this.__main_menuupdown.Text = "↑";
 				}return "";
 			} catch (Exception e) {
