@@ -401,7 +401,6 @@ namespace Dbasic {
 			string var__main_scd = "";
 			string var__main_line = "";
 			string var__main_r = "";
-			string var__main_cell;
 			try {
 				if ((System.IO.File.Exists(Path.Combine(b4pdir, "scdPPC\\" + var__main_fn))).ToString(cul).ToLower(cul) == "true") {
 					htStreams.Add("_main_c1", new CStreamReader(Path.Combine(b4pdir, "scdPPC\\" + var__main_fn), System.Text.Encoding.UTF8));
@@ -425,7 +424,7 @@ namespace Dbasic {
 							// straight into the text boxes; columns 3 and up are kept only in
 							// var__main_scdvalue, indexed by column number, so column w of the
 							// file lands at scdvalue[row, w].
-							this.var__main_scdvalue[(int)var__main_fV0, (int)var__main_fV1] = (var__main_cell = this.var__main_words[(int)var__main_fV1 - 1]) == null ? "" : var__main_cell;
+							this.var__main_scdvalue[(int)var__main_fV0, (int)var__main_fV1] = this.var__main_words[(int)var__main_fV1 - 1] == null ? "" : this.var__main_words[(int)var__main_fV1 - 1];
 							((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_r + var__main_fV1.ToString(cul), "main").ToLower(cul)]).Text = this.var__main_scdvalue[(int)var__main_fV0, (int)var__main_fV1];
 						}
 						// Copies as many fields as the line has; a line with more than 9
@@ -433,7 +432,7 @@ namespace Dbasic {
 						// load ends in ShowError.
 						double var__main_fI2 = this.var__main_words.GetLength(0);
 						for (double var__main_fV2 = 3; var__main_fV2 <= var__main_fI2; var__main_fV2++) {
-							this.var__main_scdvalue[(int)var__main_fV0, (int)var__main_fV2] = (var__main_cell = this.var__main_words[(int)var__main_fV2 - 1]) == null ? "" : var__main_cell;
+							this.var__main_scdvalue[(int)var__main_fV0, (int)var__main_fV2] = this.var__main_words[(int)var__main_fV2 - 1] == null ? "" : this.var__main_words[(int)var__main_fV2 - 1];
 						}
 					}
 					if (htStreams.Contains("_main_c1")) {
@@ -447,7 +446,7 @@ namespace Dbasic {
 				this.var__main_weekvalue = int.Parse(this.__main_weekday(new DateTime(System.DateTime.Now.Ticks).DayOfWeek.ToString(cul)), cul);
 				double var__main_fI3 = this.var__main_row == "" ? 0 : double.Parse(this.var__main_row, cul);
 				for (double var__main_fV3 = 1; var__main_fV3 <= var__main_fI3; var__main_fV3++) {
-					((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_fV3.ToString(cul) + "3", "main").ToLower(cul)]).Text = (var__main_cell = this.var__main_scdvalue[(int)var__main_fV3, this.var__main_weekvalue + 2]) == null ? "" : var__main_cell;
+					((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_fV3.ToString(cul) + "3", "main").ToLower(cul)]).Text = this.var__main_scdvalue[(int)var__main_fV3, this.var__main_weekvalue + 2] == null ? "" : this.var__main_scdvalue[(int)var__main_fV3, this.var__main_weekvalue + 2];
 				}
 				return "";
 			} catch (Exception e) {
@@ -534,7 +533,6 @@ namespace Dbasic {
 			}}
 		private string __main_btnback_click()
 		{
-			string var__main_cell = "";
 			try {
 				// Monday is the lower bound. The visible day column is written back into scdvalue
 				// before weekvalue changes, otherwise edits to the current day would be lost when
@@ -549,7 +547,7 @@ namespace Dbasic {
 				this.var__main_weekvalue = int.Parse(((var__main_weekvalue) - (1)).ToString(cul), cul);
 				double var__main_fI1 = this.var__main_row == "" ? 0 : double.Parse(this.var__main_row, cul);
 				for (double var__main_fV1 = 1; var__main_fV1 <= var__main_fI1; var__main_fV1++) {
-					((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_fV1.ToString(cul) + "3", "main").ToLower(cul)]).Text = (var__main_cell = this.var__main_scdvalue[(int)var__main_fV1, this.var__main_weekvalue + 2]) == null ? "" : var__main_cell;
+					((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_fV1.ToString(cul) + "3", "main").ToLower(cul)]).Text = this.var__main_scdvalue[(int)var__main_fV1, this.var__main_weekvalue + 2] == null ? "" : this.var__main_scdvalue[(int)var__main_fV1, this.var__main_weekvalue + 2];
 				}
 				return "";
 			} catch (Exception e) {
@@ -558,7 +556,6 @@ namespace Dbasic {
 			}}
 		private string __main_btnnext_click()
 		{
-			string var__main_cell = "";
 			try {
 				// Sunday is the upper bound; the same write-back-then-step order as the back
 				// button applies.
@@ -572,7 +569,7 @@ namespace Dbasic {
 				this.var__main_weekvalue = int.Parse(((var__main_weekvalue) + (1)).ToString(cul), cul);
 				double var__main_fI1 = this.var__main_row == "" ? 0 : double.Parse(this.var__main_row, cul);
 				for (double var__main_fV1 = 1; var__main_fV1 <= var__main_fI1; var__main_fV1++) {
-					((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_fV1.ToString(cul) + "3", "main").ToLower(cul)]).Text = (var__main_cell = this.var__main_scdvalue[(int)var__main_fV1, this.var__main_weekvalue + 2]) == null ? "" : var__main_cell;
+					((CEnhancedTextBox) this.htControls["_" + Dbasic.Other.FixRuntimeControlName("TxtScd" + var__main_fV1.ToString(cul) + "3", "main").ToLower(cul)]).Text = this.var__main_scdvalue[(int)var__main_fV1, this.var__main_weekvalue + 2] == null ? "" : this.var__main_scdvalue[(int)var__main_fV1, this.var__main_weekvalue + 2];
 				}
 				return "";
 			} catch (Exception e) {
@@ -593,7 +590,6 @@ namespace Dbasic {
 		{
 			string var__main_scdext = "";
 			string var__main_r = "";
-			string var__main_cell = "";
 			try {
 				double var__main_fI0 = this.var__main_row == "" ? 0 : double.Parse(this.var__main_row, cul);
 				for (double var__main_fV0 = 1; var__main_fV0 <= var__main_fI0; var__main_fV0++) {
@@ -616,7 +612,7 @@ namespace Dbasic {
 						}
 						double var__main_fI3 = this.var__main_col == "" ? 0 : double.Parse(this.var__main_col, cul);
 						for (double var__main_fV3 = 3; var__main_fV3 <= var__main_fI3; var__main_fV3++) {
-							var__main_scdext = var__main_scdext + ((var__main_cell = this.var__main_scdvalue[(int)var__main_fV1, (int)var__main_fV3]) == null ? "" : var__main_cell) + ",";
+							var__main_scdext = var__main_scdext + (this.var__main_scdvalue[(int)var__main_fV1, (int)var__main_fV3] == null ? "" : this.var__main_scdvalue[(int)var__main_fV1, (int)var__main_fV3]) + ",";
 						}
 						((StreamWriter) this.htStreams["_main_c1"]).WriteLine(this.Other.SubString((var__main_scdext), 0, (int)(((var__main_scdext.Length) - (1)))));
 					}
