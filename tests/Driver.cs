@@ -158,7 +158,7 @@ static class Driver {
 	}
 
 	/// <summary>A time as the files write it, "H:mm".</summary>
-	public static string T(int minute)
+	public static string Time(int minute)
 	{
 		return (minute / 60) + ":" + (minute % 60).ToString("00");
 	}

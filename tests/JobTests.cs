@@ -130,20 +130,20 @@ public class JobTests {
 	public void Now_HighlightsTheLessonOrTheBreak_AndNothingBeforeTheFirst()
 	{
 		Files("N.csv", "N.csv", Week("", "", ""));
-		Run(AtNow(m => new[] { T(m + 1) + "-" + T(m + 1), "", "" }, p => {
+		Run(AtNow(m => new[] { Time(m + 1) + "-" + Time(m + 1), "", "" }, p => {
 				Assert.False(string.IsNullOrEmpty(((Button) p.htControls["__main_btnnow"]).Text));
 				Assert.Equal(new[] { Orange, Orange, Orange }, Row(p, 1));
 				Assert.All(new[] { 2, 3, 4 }, r => Assert.Equal(new[] { White, White, White }, Row(p, r)));
-			}), AtNow(m => new[] { T(m) + "-" + T(m + 1), "", "" }, p => {
+			}), AtNow(m => new[] { Time(m) + "-" + Time(m + 1), "", "" }, p => {
 				bool today = Box(p, 1, 3).Text == Days[Today()];
 				Assert.Equal(new[] { Green, Green, today ? Pink : Green }, Row(p, 2));
 				Assert.Equal(new[] { White, White, White }, Row(p, 3));
 			}), p => {
 				Click(p, Box(p, 1, 3).Text == "星期一" ? "btnnext" : "btnback");
 				return true;
-			}, AtNow(m => new[] { T(m) + "-" + T(m + 1), "", "" }, p => {
+			}, AtNow(m => new[] { Time(m) + "-" + Time(m + 1), "", "" }, p => {
 				Assert.Equal(new[] { Green, Green, Green }, Row(p, 2));
-			}), AtNow(m => new[] { T(Math.Max(m - 1, 0)) + "-" + T(m), T(m + 1) + "-" + T(m + 1), "" }, p => {
+			}), AtNow(m => new[] { Time(Math.Max(m - 1, 0)) + "-" + Time(m), Time(m + 1) + "-" + Time(m + 1), "" }, p => {
 				Assert.Equal(new[] { Yellow, Yellow, Yellow }, Row(p, 2));
 				Assert.Equal(new[] { Yellow, Yellow, Yellow }, Row(p, 3));
 				Assert.Equal(new[] { White, White, White }, Row(p, 4));
@@ -154,7 +154,7 @@ public class JobTests {
 	public void Pause_StopsTheClockAndClearsTheHighlight_AndRestarts()
 	{
 		Files("N.csv", "N.csv", Week(""));
-		Func<int, string[]> lesson = m => new[] { T(m) + "-" + T(m + 1) };
+		Func<int, string[]> lesson = m => new[] { Time(m) + "-" + Time(m + 1) };
 		System.Windows.Forms.Timer clock = null;
 		Run(AtNow(lesson, p => Assert.Equal(Green, Box(p, 2, 1).BackColor.ToArgb())), p => {
 				clock = (System.Windows.Forms.Timer) p.htControls["__main_timerscd"];
